@@ -109,21 +109,10 @@ namespace EcoDriving.ViewModel
 
         /// <summary>
         /// Speed and consumption arrive in the units currently selected; an existing row with the
-        /// same displayed speed is replaced rather than duplicated.
+        /// same metric speed is replaced rather than duplicated.
         /// </summary>
         public void AddSpeed(double speed, double fuelConsumption)
         {
-            foreach (FuelConsumptionAtSpeed fcas in FuelConsumption)
-            {
-                if (fcas.SpeedInActualUnits == speed)
-                {
-                    DeleteSpeed(fcas);
-                    // The break is needed because DeleteSpeed changes the collection being
-                    // enumerated.
-                    break;
-                }
-            }
-
             FuelConsumptionAtSpeed newFuelConsumptionAtSpeed;
             if (configuration.Units == UnitType.Metric)
             {
@@ -133,6 +122,18 @@ namespace EcoDriving.ViewModel
             {
                 newFuelConsumptionAtSpeed = FuelConsumptionAtSpeed.GetFromImperial(speed, fuelConsumption, configuration);
             }
+
+            foreach (FuelConsumptionAtSpeed fcas in FuelConsumption)
+            {
+                if (fcas.SpeedMetric == newFuelConsumptionAtSpeed.SpeedMetric)
+                {
+                    DeleteSpeed(fcas);
+                    // The break is needed because DeleteSpeed changes the collection being
+                    // enumerated.
+                    break;
+                }
+            }
+
             // Dictionary Add would throw on a duplicate metric key, which the replacement loop
             // above is meant to prevent.
             configuration.carData.mileageDataReference.Add(newFuelConsumptionAtSpeed.SpeedMetric, newFuelConsumptionAtSpeed.FuelConsumptionMetric);

@@ -43,7 +43,7 @@ namespace Utils.Speedometers
                 logger.geoWatcher_PositionChanged(e);
                 // Speed is NaN when the fix has no speed, and fixes older than 20 seconds are
                 // dropped as stale.
-                if (geoWatcher.Status == GeoPositionStatus.Initializing && !Double.IsNaN(e.Position.Location.Speed) && (DateTimeOffset.Now - e.Position.Timestamp) < TimeSpan.FromSeconds(20)) // Gets accurate data.
+                if (geoWatcher.Status == GeoPositionStatus.Ready && !Double.IsNaN(e.Position.Location.Speed) && (DateTimeOffset.Now - e.Position.Timestamp) < TimeSpan.FromSeconds(20)) // Gets accurate data.
                 {
                     Speed = convertToKilometersPerHour(e.Position.Location.Speed);
 
