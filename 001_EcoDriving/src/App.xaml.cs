@@ -86,12 +86,12 @@ namespace EcoDriving
                 if (ecoData is EcoDataRunTime)
                 {
                     EcoDataRunTime ecoDataRuntime = ecoData as EcoDataRunTime;
-                    //restore data
-                    ecoDataRuntime.economySessionData = (EconomySessionData)PhoneApplicationService.Current.State["EconomySessionData"];
-
-
+                    // Start begins a new session, so it runs before the restored one is put back.
                     if ((bool)PhoneApplicationService.Current.State["IsRunning"])
                         ecoDataRuntime.Start();
+
+                    //restore data
+                    ecoDataRuntime.economySessionData = (EconomySessionData)PhoneApplicationService.Current.State["EconomySessionData"];
                 }
             }
         }
