@@ -31,7 +31,7 @@ namespace Microsoft.Devices.Sensors
         public T SensorReading { get; set; }
     }
 
-    public class Accelerometer
+    public class Accelerometer : IDisposable
     {
         private static readonly List<Accelerometer> started = new List<Accelerometer>();
 
@@ -55,6 +55,11 @@ namespace Microsoft.Devices.Sensors
             lock (started)
                 started.Remove(this);
             State = SensorState.Disabled;
+        }
+
+        public void Dispose()
+        {
+            Stop();
         }
 
         /// <summary>

@@ -1,6 +1,7 @@
 using System;
 using System.Device.Location;
 using System.Globalization;
+using System.IO.IsolatedStorage;
 using Utils;
 using Utils.Accelerometers;
 using Utils.IValueConverters;
@@ -58,6 +59,14 @@ namespace EcoDriving.Tests
 
             speedometer.Stop();
             Assert.Equal("Stopped", speedometer.GPSStatus);
+        }
+
+        [Fact]
+        public void Logger_StopSavesTheLogAsXml()
+        {
+            new Logger().Stop();
+            using (var store = IsolatedStorageFile.GetUserStoreForApplication())
+                Assert.NotEmpty(store.GetFileNames("*.xml"));
         }
 
         [Fact]

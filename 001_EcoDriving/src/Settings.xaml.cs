@@ -34,18 +34,19 @@ namespace EcoDriving
         private void ImageAdd_Tap(object sender, System.Windows.Input.GestureEventArgs e)
         {
             // Parsed with the invariant culture so a point is always the decimal separator,
-            // whatever the phone's region; "12.5" reads as twelve and a half.
+            // whatever the phone's region; "12.5" reads as twelve and a half, and so does "12,5",
+            // as typed where the comma is the decimal separator.
             NumberStyles myStyle = NumberStyles.AllowDecimalPoint | NumberStyles.AllowLeadingSign | NumberStyles.AllowLeadingWhite | NumberStyles.AllowThousands | NumberStyles.AllowTrailingWhite | NumberStyles.AllowTrailingSign;
             double speed;
             // Negative speeds are rejected; zero is accepted as a valid curve point.
-            if (!Double.TryParse(textSpeed.Text, myStyle, CultureInfo.InvariantCulture, out speed) || speed < 0)
+            if (!Double.TryParse(textSpeed.Text.Replace(',', '.'), myStyle, CultureInfo.InvariantCulture, out speed) || speed < 0)
             {
                 MessageBox.Show("Please enter a valid speed!");
                 return;
             }
 
             double fuelConsumption;
-            if (!Double.TryParse(textFuelConsumption.Text, myStyle, CultureInfo.InvariantCulture, out fuelConsumption) || fuelConsumption < 0)
+            if (!Double.TryParse(textFuelConsumption.Text.Replace(',', '.'), myStyle, CultureInfo.InvariantCulture, out fuelConsumption) || fuelConsumption < 0)
             {
                 MessageBox.Show("Please enter a valid fuel consumption!");
                 return;

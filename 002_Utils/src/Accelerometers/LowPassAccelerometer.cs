@@ -38,8 +38,8 @@ namespace Utils.Accelerometers
                 try
                 {
 					// A second call while the sensor is running does nothing, and the filter state
-					// is kept.
-					if (accelerometer == null)
+					// is kept; after a failed start a later call tries again.
+					if (accelerometer == null || NoAccelerometer)
 	                {
 	                    // The filter restarts from 0, so the first values after a start rise
 	                    // gradually toward the real reading.
@@ -71,6 +71,7 @@ namespace Utils.Accelerometers
                         // readings update the filter.
                         accelerometer.CurrentValueChanged -= accelerometer_CurrentValueChanged;
                         accelerometer.Stop();
+                        accelerometer.Dispose();
                         accelerometer = null;
                     }
                     catch (Exception) { }
@@ -80,7 +81,7 @@ namespace Utils.Accelerometers
 
         public SensorState Status
         {
-            get { return accelerometer.State; }
+            get { return (accelerometer == null) ? SensorState.Disabled : accelerometer.State; }
         }
 
         public double Acceleration

@@ -42,13 +42,14 @@ namespace Utils.Speedometers
         /// </summary>
         private void Save()
         {
-            var store = IsolatedStorageFile.GetUserStoreForApplication();
-            // The "hh" format is a 12-hour clock, so morning and evening stops at the same clock
-            // time map to the same file name.
-            var file = store.CreateFile(DateTime.Now.ToString("yyyy_MM_dd___hh_mm_ss") + ".xml");
-            XmlSerializer xmlSer = new XmlSerializer(typeof(List<LoggerEvent>));
-            xmlSer.Serialize(file, list);
-            file.Close();
+            using (var store = IsolatedStorageFile.GetUserStoreForApplication())
+            // The "HH" format is a 24-hour clock, so morning and evening stops get different names.
+            using (var file = store.CreateFile(DateTime.Now.ToString("yyyy_MM_dd___HH_mm_ss") + ".xml"))
+            {
+                XmlSerializer xmlSer = new XmlSerializer(typeof(List<LoggerEvent>));
+                xmlSer.Serialize(file, list);
+                file.Close();
+            }
         }
 
         public void geoWatcher_StatusChanged(GeoPositionStatusChangedEventArgs e)

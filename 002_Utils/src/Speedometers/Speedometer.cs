@@ -1,5 +1,6 @@
 using System;
 using System.Device.Location;
+using System.Xml.Serialization;
 using Utils.Speedometers;
 
 namespace Utils.Speedometers
@@ -111,9 +112,15 @@ namespace Utils.Speedometers
         public DateTime Date;
 
         public string Method;
+        [XmlIgnore]
         public GeoPositionStatusChangedEventArgs geoPositionStatusChangedEventArgs;
+        [XmlIgnore]
         public GeoPositionChangedEventArgs<GeoCoordinate> geoPositionChangedEventArgs;
         public DateTime geoWatcherTimeStamp;
+
+        public LoggerEvent()
+        {
+        }
 
         public LoggerEvent(String Method)
         {
